@@ -60,6 +60,7 @@ public static class Host
             case "key":
                 var key = Enum.Parse<KeyCode>(word[1]);
                 Input.held.Add(key);
+                Input.pressed.Add(key);
                 Wait(float.Parse(word[2]));
                 Input.held.Remove(key);
                 break;

@@ -44,7 +44,7 @@ namespace UnityEngine
             Time.timeScale = 1f;
             PlayerPrefs.values.Clear();
             Input.held.Clear();
-            Input.heldBefore.Clear();
+            Input.pressed.Clear();
             Input.acceleration = Vector3.zero;
             Input.deviceOrientation = DeviceOrientation.Unknown;
             AudioListener.volume = 1f;
@@ -154,7 +154,7 @@ namespace UnityEngine
             Resume(false);
             Update("LateUpdate");
             Resume(true);
-            Input.heldBefore = new HashSet<KeyCode>(Input.held);
+            Input.pressed.Clear();
             foreach (var target in doomed.ToList())
                 Remove(target);
             doomed.Clear();

@@ -35,15 +35,16 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), heldBefore = new HashSet<KeyCode>();
+        // Keys held, and those pressed since the last frame.
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
 
         public static Vector3 acceleration { get; internal set; }
         public static DeviceOrientation deviceOrientation { get; internal set; }
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
 
-        /// <summary>True on the first frame a key is held.</summary>
-        public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !heldBefore.Contains(key);
+        /// <summary>True on the frame a key is pressed.</summary>
+        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
     }
 
     public static class AudioListener

@@ -140,6 +140,28 @@ public class JobTests : Play
     }
 
     [Fact]
+    public void Time_out_fills_the_stats_slides_in_alert_and_stats_and_stops_the_skater()
+    {
+        Run("pref _kTimerOption 1", "load 4", "wait 0.1");
+        Run("tap GameManager btnGameControlsPanel_Padel_Clicked", "tap GameManager btnGameControlsPanel_Padel_Clicked", "tap GameManager btnGameControlsPanel_Padel_Clicked");
+        Run("wait 60.5");
+        Assert.Equal(0f, At("Panel_GameAlert").x, 3);
+
+        Run("wait 2.6");
+        Assert.Equal(-4f, At("Panel_GameAlert").x, 3);
+        Assert.Equal(0f, At("Panel_GameStats").y, 3);
+        Assert.Equal(4f, At("Panel_GameControls").y, 3);
+        Assert.Equal("160", Get<UILabel>("lbl_Score").text);
+        Assert.Equal("1", Get<UILabel>("lbl_Caps").text);
+        Assert.Equal("1", Get<UILabel>("lbl_Skateboards").text);
+        Assert.Equal("6", Get<UILabel>("lbl_TotalItems").text);
+
+        var stopped = At("Skater");
+        Run("tap GameManager btnGameControlsPanel_Padel_Clicked", "wait 1");
+        Assert.Equal(stopped.z, At("Skater").z);
+    }
+
+    [Fact]
     public void Riding_into_an_item_scores_it_counts_it_and_removes_it()
     {
         Run("load 4", "wait 0.1", "tap GameManager btnGameControlsPanel_Padel_Clicked", "tap GameManager btnGameControlsPanel_Padel_Clicked", "wait 1.5");
@@ -251,6 +273,45 @@ public class JobTests : Play
 
         Run("wait 0.4");
         Assert.Equal(2, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void Replay_starts_the_match_again_from_zero_and_exit_returns_to_the_menu()
+    {
+        Run("pref _kTimerOption 1", "load 4", "wait 0.1");
+        Run("tap GameManager btnGameControlsPanel_Padel_Clicked", "tap GameManager btnGameControlsPanel_Padel_Clicked", "tap GameManager btnGameControlsPanel_Padel_Clicked", "wait 4");
+        Assert.Equal(160, Collectible.score);
+
+        Run("tap GameManager btnGameStatsPanel_Replay_Clicked", "wait 63");
+        Assert.Equal(4, Application.loadedLevel);
+        Assert.Equal("0", Get<UILabel>("lbl_Score").text);
+        Assert.Equal("0", Get<UILabel>("lbl_TotalItems").text);
+
+        int requests = Reports("interstitial requested");
+        Run("tap GameManager btnGameStatsPanel_Exit_Clicked");
+        Assert.Equal(requests + 1, Reports("interstitial requested"));
+        Run("wait 0.1");
+        Assert.Equal(2, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void Desktop_keys_switch_camera_pedal_ollie_kickflip_and_jump()
+    {
+        Run("load 4", "wait 0.1", "key C 0.1");
+        Assert.True(Get<Camera>("Camera_Top").enabled);
+
+        Run("key Space 0.1");
+        Assert.InRange(Skater.speed, 2.9f, 3f);
+
+        Run("key Alpha1 0.1");
+        Assert.True(At("Skater").y > 0f);
+
+        Run("wait 1", "key Alpha2 0.2");
+        Assert.InRange(Get<Transform>("Skateboard").eulerAngles.z, 90f, 270f);
+
+        Run("wait 1", "key LeftShift 0.1");
+        Assert.True(At("Skater").y > 0f);
+        Assert.False(CameraLocker.obj_CameraLocker.followHeight);
     }
 
     [Fact]

@@ -140,6 +140,7 @@ public class GameManager : MonoBehaviour
         total_collection_tshirts = 0;
         total_collection_googles = 0;
         total_collection_skateboard = 0;
+        Collectible.score = 0;
         _total_itemsCollected = 0;
         _total_points = 0;
     }
@@ -147,6 +148,7 @@ public class GameManager : MonoBehaviour
     private void Update()
     {
 
+        ProcessMacControls();
 
         // Check Game Time running | if game time out the show the Game Stats screen...
         if ( _currentLevel != 3)
@@ -180,7 +182,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Keyboard bindings for desktop play; nothing in this class calls it.
+    /// Keyboard bindings for desktop play; Update calls it every frame.
     /// </summary>
     private void ProcessMacControls()
     {
