@@ -26,7 +26,7 @@ public static class Host
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + e.Message);
+                Console.WriteLine(e is IndexOutOfRangeException ? Commands : "error: " + e.Message);
             }
         }
     }
