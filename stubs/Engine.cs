@@ -55,7 +55,7 @@ namespace UnityEngine
             Screen.sleepTimeout = 0;
         }
 
-        internal static List<T> All<T>() => objects.ToList().SelectMany(o => o.components.OfType<T>()).ToList();
+        internal static List<T> All<T>() => objects.SelectMany(o => o.components.OfType<T>()).ToList();
 
         /// <summary>Calls the method of that name, public or private, if the component has one; a
         /// method that returns IEnumerator is started as a coroutine.</summary>
@@ -155,7 +155,7 @@ namespace UnityEngine
             Update("LateUpdate");
             Resume(true);
             Input.pressed.Clear();
-            foreach (var target in doomed.ToList())
+            foreach (var target in doomed)
                 Remove(target);
             doomed.Clear();
             if (pendingLevel >= 0)
