@@ -258,6 +258,9 @@ public class JobTests : Play
         Assert.True(Get<EasyJoystick>("RotationJoystick").isActivated);
         Assert.Equal(4f, At("Panel_PauseMenu").y, 3);
         Assert.Equal(0f, At("Panel_GameControls").y, 3);
+
+        Run("tap GameManager btnGameControlsPanel_Pause_Clicked", "wait 0.3", "tap GameManager btnPauseMenuPanel_Resume_Clicked", "wait 1");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -272,6 +275,9 @@ public class JobTests : Play
         Assert.Equal(4, Application.loadedLevel);
 
         Run("wait 0.4");
+        Assert.Equal(2, Application.loadedLevel);
+
+        Run("load 4", "wait 0.1", "tap GameManager btnGameControlsPanel_Pause_Clicked", "wait 0.5", "tap GameManager btnPauseMenuPanel_Quit_Clicked", "wait 1");
         Assert.Equal(2, Application.loadedLevel);
     }
 
@@ -356,6 +362,7 @@ public class JobTests : Play
         Host.Start(RuntimePlatform.IPhonePlayer);
         Run("wait 0.1", "orient LandscapeRight", "wait 0.1");
         Assert.Equal(ScreenOrientation.LandscapeRight, Screen.orientation);
+        Assert.Equal(-1, Screen.sleepTimeout);
 
         Host.Start(RuntimePlatform.Android);
         Run("wait 0.1", "key Escape 0.1");

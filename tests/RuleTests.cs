@@ -145,7 +145,7 @@ public class RuleTests : Play
     // InitialPlayerPrefs
 
     [Fact]
-    public void First_launch_keeps_saved_values_turns_sounds_on_and_shows_no_iPhone_ads_on_Android()
+    public void First_launch_keeps_saved_values_and_shows_no_iPhone_ads_on_Android()
     {
         Host.Start(RuntimePlatform.Android);
         PlayerPrefs.SetFloat("_kMotionSenstivity", 0.5f);
@@ -154,7 +154,7 @@ public class RuleTests : Play
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("_kMotionSenstivity"));
         Assert.Equal(2, PlayerPrefs.GetInt("_kControlsSetup"));
         Assert.Equal(1, PlayerPrefs.GetInt("_kSelectedCharacter"));
-        Assert.Equal(1, PlayerPrefs.GetInt("_kUseAllSounds"));
+        Assert.Equal(0, PlayerPrefs.GetInt("_kUseAllSounds"));
         Assert.False(GameObject.Find("iAdBanner(Clone)"));
     }
 

@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour
 
     private bool _isDpad_left_pressed ;
     private bool _isDpad_right_pressed ;
+    private bool _isPaused ;
 
 
     /// <summary>
@@ -312,7 +313,7 @@ public class GameManager : MonoBehaviour
 
 	/// <summary>
 	/// The timescale is frozen only after the 0.6 s wait, because these 0.4 s tweens run on scaled
-	/// time and would stop midway if time were frozen first.
+	/// time and would stop midway if time were frozen first; a Resume or Quit during the wait cancels it.
 	/// </summary>
 	private IEnumerator btnGameControlsPanel_Pause_Clicked()
 	{
@@ -334,9 +335,11 @@ public class GameManager : MonoBehaviour
             GameObject.Find("RotationJoystick").GetComponent<EasyJoystick>().isActivated = false;
         }
         
+        _isPaused = true;
         yield return new WaitForSeconds(0.6f);
 
-        Time.timeScale = 0f;
+        if (_isPaused)
+            Time.timeScale = 0f;
 
 
 
@@ -531,6 +534,7 @@ public class GameManager : MonoBehaviour
 
         // Timescale is restored first, and the tweens also ignore timescale, so the panels move
         // even if one frame is still frozen.
+        _isPaused = false;
         Time.timeScale = 1f;
 
         iTween.MoveTo(panelPauseMenu, iTween.Hash("y", 4, "time", 0.8f,
@@ -561,6 +565,7 @@ public class GameManager : MonoBehaviour
         // never complete while the game is paused.
         AdmobAd.Instance().LoadInterstitialAd();
 
+        _isPaused = false;
         Time.timeScale = 1f;
 
 

@@ -22,7 +22,9 @@ public class InitialPlayerPrefs : MonoBehaviour
 		
 
 				// Sounds...
-				PlayerPrefs.SetInt ("_kUseAllSounds", 1);
+				if (!PlayerPrefs.HasKey ("_kUseAllSounds")) {
+						PlayerPrefs.SetInt ("_kUseAllSounds", 1);
+				}
 		
 
 				// Controls...

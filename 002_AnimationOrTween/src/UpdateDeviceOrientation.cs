@@ -23,9 +23,9 @@ public class UpdateDeviceOrientation : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 		
-		// Screen.sleepTimeout = 1 is not a time in seconds; it is the value Unity uses for
+		// Screen.sleepTimeout = -1 is not a time in seconds; it is the value Unity uses for
 		// SleepTimeout.NeverSleep.
-		Screen.sleepTimeout = 1;
+		Screen.sleepTimeout = -1;
 		
 		if(PlayerPrefs.GetInt("_kUseMobileControls") == 0)
 		{
