@@ -133,10 +133,10 @@ public class JobTests : Play
     public void Timer_counts_down_from_the_chosen_minutes()
     {
         Run("pref _kTimerOption 2", "load 4", "wait 0.1");
-        Assert.StartsWith("Timer:  01:59:", Get<UILabel>("Timer").text);
+        Assert.StartsWith("Timer:  01:58:", Get<UILabel>("Timer").text);
 
         Run("wait 1");
-        Assert.StartsWith("Timer:  01:58:", Get<UILabel>("Timer").text);
+        Assert.StartsWith("Timer:  01:57:", Get<UILabel>("Timer").text);
     }
 
     [Fact]

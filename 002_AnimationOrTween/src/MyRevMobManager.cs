@@ -82,6 +82,7 @@ public class MyRevMobManager : MonoBehaviour, IRevMobListener
 	else if (revMobAdType == "Fullscreen")
         {
 			DoneReceivedFullScreen = false;
+			fullScreen = null;
         }
     }
     
@@ -89,8 +90,8 @@ public class MyRevMobManager : MonoBehaviour, IRevMobListener
     {
 		if(revmob != null)
 		{
-			// The cache is only recreated after a Show cleared it, so each ad object is shown at
-			// most once.
+			// The cache is only recreated after a Show or a failure cleared it, so each ad object is
+			// shown at most once.
 			if(fullScreen == null)
 			{
 				// Caching a first fullscreen on start

@@ -135,8 +135,8 @@ public class ReverseTimer : MonoBehaviour
 			sec = 0;
 		}
 		ms1 = (int)sec;
-		// Hundredths of a second, e.g. sec 12.345 gives ms1 12 and ms 34, displayed as 66.
-		ms = (int)(100f * (sec - ms1));
+		// Hundredths of a second rounded up, e.g. sec 12.345 gives ms1 12 and ms 35, displayed as 65.
+		ms = (int)System.Math.Ceiling(100f * (sec - ms1));
 		
 		if(59f - sec < 0)
 		{
@@ -150,14 +150,14 @@ public class ReverseTimer : MonoBehaviour
 			minsStr = mins.ToString("F0");
 		
 		if((59f - sec) < 10)
-			secStr = "0" + (59f - sec).ToString("F0");
+			secStr = "0" + ((int)(59f - sec)).ToString();
 		else
-			secStr = (59f - sec).ToString("F0");
+			secStr = ((int)(59f - sec)).ToString();
 		
-		if((100 - ms) < 10)
-			mSecStr = "0" + (100 - ms).ToString("F0");
+		if(((100 - ms) % 100) < 10)
+			mSecStr = "0" + ((100 - ms) % 100).ToString("F0");
 		else
-			mSecStr = (100 - ms).ToString("F0");
+			mSecStr = ((100 - ms) % 100).ToString("F0");
 		
 		_lbl_Timer.text = "Timer:  " + minsStr + ":" + secStr + ":" + mSecStr;
 
