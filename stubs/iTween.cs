@@ -29,9 +29,13 @@ public class iTween : MonoBehaviour
         return hash;
     }
 
-    /// <summary>Moves to the given coordinates over "time" after "delay"; axes not given stay.</summary>
+    /// <summary>Moves to the given coordinates over "time" after "delay"; axes not given stay. On
+    /// starting it stops the tweens already running on the target, as the newer move wins.</summary>
     public static void MoveTo(GameObject target, Hashtable args) => Add(target, args, () =>
     {
+        foreach (var running in Engine.All<iTween>())
+            if (running.gameObject == target && running._apply != null)
+                Destroy(running);
         Vector3 from = target.transform.position, to = from;
         if (args.ContainsKey("x"))
             to.x = Convert.ToSingle(args["x"]);

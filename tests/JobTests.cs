@@ -261,6 +261,7 @@ public class JobTests : Play
 
         Run("tap GameManager btnGameControlsPanel_Pause_Clicked", "wait 0.3", "tap GameManager btnPauseMenuPanel_Resume_Clicked", "wait 1");
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(4f, At("Panel_PauseMenu").y, 3);
     }
 
     [Fact]
