@@ -33,8 +33,8 @@ public class iTween : MonoBehaviour
     /// starting it stops the tweens already running on the target, as the newer move wins.</summary>
     public static void MoveTo(GameObject target, Hashtable args) => Add(target, args, () =>
     {
-        foreach (var running in Engine.All<iTween>())
-            if (running.gameObject == target && running._apply != null)
+        foreach (var component in target.components)
+            if (component is iTween running && running._apply != null)
                 Destroy(running);
         Vector3 from = target.transform.position, to = from;
         if (args.ContainsKey("x"))
