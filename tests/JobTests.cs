@@ -133,10 +133,10 @@ public class JobTests : Play
     public void Timer_counts_down_from_the_chosen_minutes()
     {
         Run("pref _kTimerOption 2", "load 4", "wait 0.1");
-        Assert.StartsWith("Timer:  01:58:", Get<UILabel>("Timer").text);
+        Assert.StartsWith("Timer:  01:59:", Get<UILabel>("Timer").text);
 
         Run("wait 1");
-        Assert.StartsWith("Timer:  01:57:", Get<UILabel>("Timer").text);
+        Assert.StartsWith("Timer:  01:58:", Get<UILabel>("Timer").text);
     }
 
     [Fact]
@@ -144,7 +144,7 @@ public class JobTests : Play
     {
         Run("pref _kTimerOption 1", "load 4", "wait 0.1");
         Run("tap GameManager btnGameControlsPanel_Padel_Clicked", "tap GameManager btnGameControlsPanel_Padel_Clicked", "tap GameManager btnGameControlsPanel_Padel_Clicked");
-        Run("wait 60.5");
+        Run("wait 61.5");
         Assert.Equal(0f, At("Panel_GameAlert").x, 3);
 
         Run("wait 2.6");

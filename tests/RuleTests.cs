@@ -26,7 +26,7 @@ public class RuleTests : Play
     [Fact]
     public void Timer_times_out_only_once_every_field_reads_00()
     {
-        Run("pref _kTimerOption 1", "load 4", "wait 59");
+        Run("pref _kTimerOption 1", "load 4", "wait 59.95");
         Assert.Matches("^Timer:  00:00:0[1-9]$", Get<UILabel>("Timer").text);
         Assert.False(ReverseTimer.timeOut);
 

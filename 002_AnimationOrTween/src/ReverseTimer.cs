@@ -126,13 +126,13 @@ public class ReverseTimer : MonoBehaviour
 	//================================================================
 	void R_Convert_Secs_To_Format_MMSSMM(float seconds)
 	{
-		// Once sec reaches 59 a minute is borrowed and sec restarts at 0; on the last minute sec
-		// is clamped instead, giving 00:00:00. Example: 3 minutes shows 02:59:xx after the first
-		// frame.
+		// Once sec reaches 59 a minute is borrowed and sec goes back 60, to just above -1 (shown
+		// as 59); on the last minute sec is clamped instead, giving 00:00:00. Example: 3 minutes
+		// shows 02:59:xx after the first frame.
 		if(sec >= 59 && mins != 0)
 		{
 			mins -= 1;
-			sec = 0;
+			sec -= 60;
 		}
 		ms1 = (int)sec;
 		// Hundredths of a second rounded up, e.g. sec 12.345 gives ms1 12 and ms 35, displayed as 65.
