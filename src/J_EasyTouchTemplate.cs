@@ -3,7 +3,4 @@ using UnityEngine;
 /// Empty component. Attaching it adds no behaviour.
 /// </summary>
 public class J_EasyTouchTemplate : MonoBehaviour {
-    void Main() {
-
-    }
 }

@@ -38,7 +38,4 @@ public class SmoothFollow : MonoBehaviour
         transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
         transform.LookAt(target);
     }
-    void Main() {
-
-    }
 }

@@ -80,7 +80,4 @@ public class determine_player : MonoBehaviour {
 			}
 		}
 	}
-    void Main() {
-
-    }
 }
