@@ -20,7 +20,7 @@ public class ReverseTimer : MonoBehaviour
 	private float sec;
 	private float mins;
 	private int ms;
-	private int ms1;
+	private int wholeSec;
 	
     private bool _pauseTimer;
 	
@@ -134,9 +134,9 @@ public class ReverseTimer : MonoBehaviour
 			mins -= 1;
 			sec -= 60;
 		}
-		ms1 = (int)sec;
-		// Hundredths of a second rounded up, e.g. sec 12.345 gives ms1 12 and ms 35, displayed as 65.
-		ms = (int)System.Math.Ceiling(100f * (sec - ms1));
+		wholeSec = (int)sec;
+		// Hundredths of a second rounded up, e.g. sec 12.345 gives wholeSec 12 and ms 35, displayed as 65.
+		ms = (int)System.Math.Ceiling(100f * (sec - wholeSec));
 		
 		if(59f - sec < 0)
 		{
