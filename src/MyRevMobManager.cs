@@ -98,7 +98,7 @@ public class MyRevMobManager : MonoBehaviour, IRevMobListener
 				fullScreen = revmob.CreateFullscreen();
 			}
 
-			if(currentLevel == 2)				// 2 -> Test Mission
+			if(currentLevel == 2)				// 2 -> main menu
 			{
 				if(DoneReceivedFullScreen)
 				{
