@@ -21,7 +21,7 @@ public class CameraLocker : MonoBehaviour
     private void Awake()
     {
 
-        // Singlton...
+        // Singleton...
         obj_CameraLocker = this;
 
         followHeight = true;
